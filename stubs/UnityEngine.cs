@@ -139,17 +139,14 @@ namespace UnityEngine
 			set => localPosition = parentValue == null ? value : value - parentValue.position;
 		}
 
-		// A new parent keeps the world position, as in the engine.
 		public Transform parent
 		{
 			get => parentValue;
 			set
 			{
-				Vector3 world = position;
 				parentValue?.children.Remove(this);
 				parentValue = value;
 				value?.children.Add(this);
-				position = world;
 			}
 		}
 
