@@ -60,6 +60,7 @@ public static class Scenes
 		GameObject camera = Obj("Main Camera");
 		camera.AddComponent<Camera>();
 		PlayerControl player = Add<PlayerControl>("bou00");
+		player.gameObject.tag = "Player";
 		player.gameDirectorObj = camera.AddComponent<GameDirector>();
 		player.magnet = Obj("magnet", player.transform, false);
 		player.bunsin = Objs("bunsin", 3, player.transform, false);
