@@ -275,7 +275,7 @@ namespace UnityEngine
 	// The host's side: scenes are built by the host's builder, frames are stepped by the host.
 	public static class Engine
 	{
-		public class Routine
+		internal class Routine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator steps;
@@ -312,7 +312,7 @@ namespace UnityEngine
 		}
 
 		// Runs a coroutine to its next yield: null waits a frame, WaitForSeconds its time.
-		public static void Resume(Routine routine)
+		internal static void Resume(Routine routine)
 		{
 			if (!routine.steps.MoveNext()) return;
 			routine.wakeTime = routine.steps.Current is WaitForSeconds w ? Time.time + w.seconds : 0;

@@ -34,6 +34,15 @@ public class GameTests
 		Scenes.Frame();
 	}
 
+	static void LoadsAfterTheWait(string level)
+	{
+		string before = Application.loadedLevelName;
+		Scenes.Wait(1.1f);
+		Assert.Equal(before, Application.loadedLevelName);
+		Scenes.Wait(0.1f);
+		Assert.Equal(level, Application.loadedLevelName);
+	}
+
 	static void Point(float x, float y, bool press = false)
 	{
 		Input.mousePosition = new Vector3(x, y, 0);
@@ -79,10 +88,7 @@ public class GameTests
 		Assert.True(Application.quitRequested);
 		Send("TitleDirector", "goGame");
 		Assert.True(Get<Animation>("wipe").IsPlaying("wipe_in"));
-		Scenes.Wait(1.1f);
-		Assert.Equal("title", Application.loadedLevelName);
-		Scenes.Wait(0.1f);
-		Assert.Equal("game", Application.loadedLevelName);
+		LoadsAfterTheWait("game");
 	}
 
 	[Fact]
@@ -102,8 +108,7 @@ public class GameTests
 		Scenes.Wait(0.2f);
 		Assert.True(Get<Animation>("howto").IsPlaying("howTo_pan_out"));
 		Send("TitleDirector", "goFriend");
-		Scenes.Wait(1.3f);
-		Assert.Equal("shop", Application.loadedLevelName);
+		LoadsAfterTheWait("shop");
 		Assert.Equal(0, PlayerPrefs.GetInt("friendNew", 1));
 	}
 
@@ -233,8 +238,7 @@ public class GameTests
 		Assert.False(Shown("bou00"));
 		Assert.Equal(2, PlayerPrefs.GetInt("whatDie"));
 		Assert.Equal(30, PlayerPrefs.GetInt("distNow"));
-		Scenes.Wait(1.2f);
-		Assert.Equal("result", Application.loadedLevelName);
+		LoadsAfterTheWait("result");
 	}
 
 	[Fact]
@@ -272,8 +276,7 @@ public class GameTests
 		Assert.True(Shown("gacha(Clone)"));
 		Assert.Contains("text=I%20ran%20120m%20in", Printed(() => Send("ResultDirector", "goTweet")));
 		Send("ResultDirector", "goGame");
-		Scenes.Wait(1.2f);
-		Assert.Equal("game", Application.loadedLevelName);
+		LoadsAfterTheWait("game");
 	}
 
 	[Fact]
@@ -296,8 +299,7 @@ public class GameTests
 		ResultDirector director = Get<ResultDirector>("ResultDirector");
 		Assert.Equal(new[] { "0007", "0042", "0123", "12345" }, new[] { 7, 42, 123, 12345 }.Select(director.GoKeta));
 		Send("ResultDirector", "goBack");
-		Scenes.Wait(1.2f);
-		Assert.Equal("title", Application.loadedLevelName);
+		LoadsAfterTheWait("title");
 	}
 
 	[Fact]
@@ -309,10 +311,7 @@ public class GameTests
 		Assert.True(menu.menuObj[0].animation.IsPlaying("menu00_out"));
 		Assert.True(menu.menuObj[2].animation.IsPlaying("menu02_in"));
 		Send("ShopDirector", "goBack");
-		Scenes.Wait(1.1f);
-		Assert.Equal("shop", Application.loadedLevelName);
-		Scenes.Wait(0.1f);
-		Assert.Equal("title", Application.loadedLevelName);
+		LoadsAfterTheWait("title");
 	}
 
 	[Fact]
