@@ -335,7 +335,7 @@ namespace UnityEngine
 				else if (r.frame < frame && Time.time >= r.wakeTime - 0.0001f && routines.Remove(r)) Resume(r);
 			}
 			Input.buttonDown = Input.buttonUp = Input.escape = false;
-			foreach (GameObject g in doomed.ToArray()) Kill(g);
+			foreach (GameObject g in doomed) Kill(g);
 			doomed.Clear();
 			if (nextLevel == null) return;
 			string level = nextLevel;
