@@ -50,7 +50,7 @@ public static class Scenes
 		NextAnimPlay titleAnim = Add<NextAnimPlay>("titleAnim");
 		titleAnim.nextAnim = "title_loop";
 		titleAnim.gameObject.AddComponent<Animation>().Play("title_in");
-		m button = Add<m>("startButton");
+		AnimPlay button = Add<AnimPlay>("startButton");
 		button.obj = titleAnim.gameObject;
 		button.animationName = "button_push";
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class m : MonoBehaviour {
+public class AnimPlay : MonoBehaviour {
 
 	public GameObject obj;
 	public string animationName;
