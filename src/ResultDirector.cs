@@ -92,23 +92,18 @@ public class ResultDirector : MonoBehaviour {
 	/// </summary>
 	public virtual string GoKeta(int num)
 	{
-		string ketaString = null;
 		if(10 > num)
 		{
-			ketaString = "000" + num.ToString();
-			return ketaString;
+			return "000" + num.ToString();
 		}else if(100 > num)
 		{
-			ketaString = "00" + num.ToString();
-			return ketaString;
+			return "00" + num.ToString();
 		}else if(1000 > num)
 		{
-			ketaString = "0" + num.ToString();
-			return ketaString;
+			return "0" + num.ToString();
 		}else
 		{
-			ketaString = num.ToString();
-			return ketaString;
+			return num.ToString();
 		}
 		
 	}
