@@ -17,8 +17,7 @@ public class NikuControl : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		
-		GameObject gameDirectObject = GameObject.Find ("Main Camera");
-		gameDirectObj = (GameDirector)gameDirectObject.GetComponent("GameDirector");
+		gameDirectObj = (GameDirector)GameObject.Find ("Main Camera").GetComponent("GameDirector");
 		// Setting the timer back by endTime makes the first Update in scene 1 show a model at
 		// once.
 		nowTime = Time.fixedTime- endTime;

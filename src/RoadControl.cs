@@ -60,8 +60,7 @@ public class RoadControl : MonoBehaviour {
 		magnetLevel = PlayerPrefs.GetInt("MagnetLevel",0);
 		bunsinLevel = PlayerPrefs.GetInt("BunsinLevel",0);
 		
-		GameObject director = GameObject.Find("Main Camera");
-		gameDirectorObj = (GameDirector)director.GetComponent("GameDirector");
+		gameDirectorObj = (GameDirector)GameObject.Find("Main Camera").GetComponent("GameDirector");
 		
 
 	
