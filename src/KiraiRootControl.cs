@@ -8,11 +8,11 @@ public class KiraiRootControl : MonoBehaviour {
 	
 	public GameObject[] levelObj;	//レベルごとの配置
 	
-	public virtual void Reset(int flug)
+	public virtual void Reset(int level)
 	{
 		for(int i = 0;i < levelObj.Length;i++)
 		{
-			levelObj[i].SetActive(i == flug);
+			levelObj[i].SetActive(i == level);
 		}
 	}
 }

@@ -74,13 +74,13 @@ public class RoadControl : MonoBehaviour {
 	
 	}
 	
-	public virtual void MoveRoad(int flug){
+	public virtual void MoveRoad(int level){
 		// 200 is two segments of 100, so this one lands just past its partner.
 		transform.Translate(0,0,200);
-		ResetRoad(flug);
+		ResetRoad(level);
 	}
 		
-	public virtual void ResetRoad(int flug)
+	public virtual void ResetRoad(int level)
 	{
 		door[0].SetActive(true);
 		door[1].SetActive(true);
@@ -145,9 +145,9 @@ public class RoadControl : MonoBehaviour {
 		
 		// Obstacles and coins reset to the same level as this segment.
 		foreach(KiraiRootControl aKiraiRoot in kiraiRoot){
-			aKiraiRoot.Reset(flug);
+			aKiraiRoot.Reset(level);
 		}
-		coin.Reset(flug);
+		coin.Reset(level);
 	}
 	
 	/// <summary>
